@@ -97,7 +97,7 @@ public class SceneShifter : MonoBehaviour {
         LevelName.instance.reset(scene);
     }
 
-    public void shift(float time, int goalScene) {
+    public void shift(float time, int goalScene = -1) {
         // Requests made during a shift are ignored until OnSceneLoaded clears the flag.
         if (shifting) {
             return;
