@@ -97,9 +97,9 @@ public class PlayerTimer : MonoBehaviour {
     }
 
     /// <summary>
-    /// Formats as seconds:seconds:hundredths with minutes folded into seconds, e.g. 75,340 ms gives
-    /// "75:34", and 5,000 ms gives "05:00", the missing fraction filled as "00". Hours are dropped,
-    /// so runs of an hour or more read short.
+    /// Formats as minutes:seconds:hundredths with hours folded into the minutes, e.g. 75,340 ms
+    /// gives "01:15:34", and 5,000 ms gives "00:05:00", the missing fraction filled as "00".
+    /// 1 h 2 min 3 s gives "62:03:00".
     /// </summary>
     public static string formatTime(double time) {
         TimeSpan timeSpan = TimeSpan.FromMilliseconds(time);

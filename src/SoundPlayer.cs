@@ -18,9 +18,9 @@ public class SoundPlayer : MonoBehaviour {
     
     // Update is called once per frame
     void Update () {
-        // Pitch follows the ball's horizontal position each frame, replacing any pitch set in
-        // makeRollSound.
-        rollSource.pitch = AudioHelper.getAudioPan(transform.position.x, 1);
+        // Pan follows the ball's horizontal position each frame; the pitch set in makeRollSound
+        // stays.
+        rollSource.panStereo = AudioHelper.getAudioPan(transform.position.x, 1);
     }
 
     void makeRollSound() {
