@@ -35,7 +35,7 @@ public static class Stages
 		cube.rotateSpeed = 180;
 		Make("Spinner", null, -3, 12).AddComponent<Spin>().spinSpeed = 90;
 
-		GameObject goalObject = Make("Goal", null, 6, 0.5f);
+		GameObject goalObject = Make("Goal", null, 9, 0.5f);
 		Box(goalObject, 1, 2).isTrigger = true;
 		Goal goal = goalObject.AddComponent<Goal>();
 		goal.initialSpeedMult = 0.5f;
@@ -112,7 +112,7 @@ public static class Stages
 		movement.minJumpParticleSpeed = 1;
 		movement.jumpParticles = jump;
 		movement.trailParticles = trail.particles;
-		movement.ballAnimator = animation.playerSpriteAnimator;
+		movement.ballAnimator = ball.AddComponent<Animator>();
 		movement.playerAnimation = animation;
 		movement.dustParticles = dust;
 		movement.sfxSource = ball.AddComponent<AudioSource>();
