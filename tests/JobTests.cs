@@ -186,7 +186,7 @@ public class JobTests
 	[Fact]
 	public void GroundSizingFollowsTheRectOnlyOutsidePlay()
 	{
-		Engine.Reset();
+		Reset();
 		GameObject ground = new GameObject("Ground");
 		RectTransform rect = ground.AddComponent<RectTransform>();
 		rect.sizeDelta = new Vector2(6, 4);

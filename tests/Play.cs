@@ -3,12 +3,17 @@ using UnityEngine;
 // Runs the example's stages on the engine stand-in, as the example does.
 static class Play
 {
-	public static void Load(int scene)
+	public static void Reset()
 	{
 		Engine.Reset();
 		SceneShifter.instance = null;
 		SceneShifter.shifting = false;
 		LevelName.instance = null;
+	}
+
+	public static void Load(int scene)
+	{
+		Reset();
 		Stages.Register();
 		Engine.LoadScene(scene);
 	}

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public Transform transform;
 		public string tag = "Untagged";
 		public Scene scene;
-		public bool activeSelf = true;
+		public bool activeSelf { get; private set; } = true;
 		internal bool destroyed;
 		internal readonly List<Component> components = new List<Component>();
 
