@@ -56,7 +56,7 @@ public class EndGame : MonoBehaviour {
 		}
 		else if(started && Input.GetKeyDown(KeyCode.R))
 		{
-			SceneShifter.instance.shift(0.5f, gameObject.scene.buildIndex);
+			SceneShifter.instance.shift(SceneShifter.resetShiftTime, gameObject.scene.buildIndex);
 			// Stops pending zoomCam and showText1 calls so they don't fire while the scene
 			// reloads.
 			CancelInvoke();

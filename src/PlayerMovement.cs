@@ -174,7 +174,7 @@ public class PlayerMovement : MonoBehaviour
 
         if(Input.GetKeyDown(KeyCode.R) || transform.position.y < -75)
         {
-            SceneShifter.instance.shift(0.5f, SceneManager.GetActiveScene().buildIndex);
+            SceneShifter.instance.shift(SceneShifter.resetShiftTime, SceneManager.GetActiveScene().buildIndex);
         }
 
         if (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.UpArrow))
