@@ -45,9 +45,7 @@ public class PlayerTimer : MonoBehaviour {
         setHighScoreText();
 
         currentTime = TimeSpan.FromSeconds(Time.time - startTime);
-        string formatted = formatTime(currentTime.TotalMilliseconds);
-
-        scoreText.text = formatted;
+        scoreText.text = formatTime(currentTime.TotalMilliseconds);
 
         if (Debug.isDebugBuild) {
             if (Input.GetKeyDown(KeyCode.T)) {
