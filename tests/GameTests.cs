@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// One short test a job, through the example's stages and the engine stand-in.
-public class JobTests
+// One short test for each thing the game does, through the example's stages and the engine stand-in.
+public class GameTests
 {
 	[Fact]
 	public void RollsBrakesAndSteersInTheAir()
